@@ -80,12 +80,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     this.mImportedData, this.mElementList, this.mContractName, this.mSharedParametersGuidMap);
             }
 
-            // Completion is checked before results are read, so any rows still pending when
-            // Completed becomes true are not applied here.
-            if (this.mImportedData.Completed)
-            {
-                return false;
-            }
+            // Completion is read before the buffered rows, so every row added before it was set is
+            // applied below before returning.
+            bool completed = this.mImportedData.Completed;
 
             DataTable results = null;
             // Results arrive in batches from the worker thread, and each call writes only the rows
@@ -104,6 +101,11 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         this.AssignElementStatus(element, row, this.mRevitDocument, this.mSharedParametersGuidMap);
                     }
                 }
+            }
+
+            if (completed)
+            {
+                return false;
             }
 
             if ((this.mThreadAgent != null) && this.mThreadAgent.ThreadIsAlive)

@@ -8,8 +8,6 @@ using Autodesk.Revit.UI;
 using System.Diagnostics;
 using System.IO;
 using AC.Shared.DatabaseAccess;
-using AC.Shared.Utility.Settings;
-using AC.Shared.Utility.Language;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -296,12 +294,12 @@ namespace LorviVia.BIMReview.Revit2013Addin
 						if (authentication == "Windows Authentication")
 						{
 							string windowsConnectionString = string.Format(BIMProjectDatabaseAccess.WindowsConnectionString, serverName, databaseName);
-							BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.Window, windowsConnectionString);
+							BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.Windows, windowsConnectionString);
 						}
 						else
 						{
 							string sqlConnectionString = string.Format(BIMProjectDatabaseAccess.SQLConnectionString, serverName, databaseName, userID, password);
-							BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.SQL, sqlConnectionString);
+							BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.SQLServer, sqlConnectionString);
 						}
 					}
 					else
@@ -317,12 +315,12 @@ namespace LorviVia.BIMReview.Revit2013Addin
 				if (authentication == "Windows Authentication")
 				{
 					string windowsConnectionString = string.Format(BIMProjectDatabaseAccess.WindowsConnectionString, serverName, databaseName);
-					BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.Window, windowsConnectionString);
+					BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.Windows, windowsConnectionString);
 				}
 				else
 				{
 					string sqlConnectionString = string.Format(BIMProjectDatabaseAccess.SQLConnectionString, serverName, databaseName, userID, password);
-					BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.SQL, sqlConnectionString);
+					BIMProjectDatabaseAccess.mConnectionContext = new ConnectionContext(ConnectionContext.ConnectType.SQLServer, sqlConnectionString);
 				}
 			}
 

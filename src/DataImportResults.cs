@@ -80,8 +80,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             // Try to lock the common data - wait if we can't...
             lock (mLock)       // lock this portion so other threads have to wait
             {
-                // More to do while not all buffered rows have been read...
-                bool moreThingsToDo = (mImportedData.Rows.Count != mResultsRead);
+                // More to do while buffered rows are waiting to be read...
+                bool moreThingsToDo = (mImportedData.Rows.Count > 0);
 
                 // Null means no new rows since the last call; callers must check for it before
                 // use.

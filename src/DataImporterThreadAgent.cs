@@ -4,7 +4,6 @@ using System.Data;
 using System.Reflection;
 using System.Threading;
 using System.Xml;
-using LorviVia.BIMProject.DatabaseAccess;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
@@ -305,7 +304,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
         private void PopulateParameterMap(Element element, Dictionary<String, object> elementParameterMap)
         {
             elementParameterMap.Clear();
-            elementParameterMap.Add("Family", element.Name);
+            elementParameterMap.Add("Family", (element is FamilyInstance) ? ((FamilyInstance)element).Symbol.Family.Name : element.Name);
             elementParameterMap.Add("Category", (element.Category != null) ? element.Category.Name : String.Empty);
             // Values are in millimetre units and rounded to 3 decimals, so the XML values are
             // stable for the database match.

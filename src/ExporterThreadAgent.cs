@@ -161,7 +161,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             foreach ( var element in elementList )
             {
                 // process all elements but not ducts
-                const int Categ_OST_DuctCurve = -2003400;
+                const int Categ_OST_DuctCurve = -2008000;
                 // Ducts are skipped, and they do not count towards progress. Elements with no
                 // category are kept.
                 if ( element.Category == null || element.Category.Id.IntegerValue != Categ_OST_DuctCurve )

@@ -10,8 +10,6 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Electrical;
-using Autodesk.Revit.DB.Plumbing;
 using AC.Shared.DatabaseAccess;
 #endregion
 
@@ -46,18 +44,18 @@ namespace LorviVia.BIMReview.Revit2013Addin
             if (myDefinitionGroup == null)
             {
                 myDefinitionGroup = myDefinitionFile.Groups.Create(AddinStrings.BIMProjectCaption);
-                ExternalDefinition contractName = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectContractNameCaption, ParameterType.Text, true) as ExternalDefinition;
-                mProjectParametersGuidMap[contractName.Name] = contractName.GUID;
-                ExternalDefinition serverName = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectServerNameCaption, ParameterType.Text, true) as ExternalDefinition;
-                mProjectParametersGuidMap[serverName.Name] = serverName.GUID;
-                ExternalDefinition databaseName = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectDatabaseNameCaption, ParameterType.Text, true) as ExternalDefinition;
-                mProjectParametersGuidMap[databaseName.Name] = databaseName.GUID;
-                ExternalDefinition authentication = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectAuthenticationCaption, ParameterType.Text, true) as ExternalDefinition;
-                mProjectParametersGuidMap[authentication.Name] = authentication.GUID;
-                ExternalDefinition userId = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectUserIdCaption, ParameterType.Text, true) as ExternalDefinition;
-                mProjectParametersGuidMap[userId.Name] = userId.GUID;
-                ExternalDefinition password = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectPasswordCaption, ParameterType.Text, true) as ExternalDefinition;
-                mProjectParametersGuidMap[password.Name] = password.GUID;
+                ExternalDefinition contractNameDefinition = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectContractNameCaption, ParameterType.Text, true) as ExternalDefinition;
+                mProjectParametersGuidMap[contractNameDefinition.Name] = contractNameDefinition.GUID;
+                ExternalDefinition serverNameDefinition = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectServerNameCaption, ParameterType.Text, true) as ExternalDefinition;
+                mProjectParametersGuidMap[serverNameDefinition.Name] = serverNameDefinition.GUID;
+                ExternalDefinition databaseNameDefinition = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectDatabaseNameCaption, ParameterType.Text, true) as ExternalDefinition;
+                mProjectParametersGuidMap[databaseNameDefinition.Name] = databaseNameDefinition.GUID;
+                ExternalDefinition authenticationDefinition = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectAuthenticationCaption, ParameterType.Text, true) as ExternalDefinition;
+                mProjectParametersGuidMap[authenticationDefinition.Name] = authenticationDefinition.GUID;
+                ExternalDefinition userIdDefinition = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectUserIdCaption, ParameterType.Text, true) as ExternalDefinition;
+                mProjectParametersGuidMap[userIdDefinition.Name] = userIdDefinition.GUID;
+                ExternalDefinition passwordDefinition = myDefinitionGroup.Definitions.Create(AddinStrings.BIMProjectPasswordCaption, ParameterType.Text, true) as ExternalDefinition;
+                mProjectParametersGuidMap[passwordDefinition.Name] = passwordDefinition.GUID;
             }
             else
             {
