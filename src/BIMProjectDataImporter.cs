@@ -80,9 +80,10 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     this.mImportedData, this.mElementList, this.mContractName, this.mSharedParametersGuidMap);
             }
 
-            // Completion is read before the buffered rows, so every row added before it was set is
-            // applied below before returning.
+            // Completion and the thread's state are read before the buffered rows, so every row
+            // added before either was seen is applied below before returning.
             bool completed = this.mImportedData.Completed;
+            bool threadIsAlive = (this.mThreadAgent != null) && this.mThreadAgent.ThreadIsAlive;
 
             DataTable results = null;
             // Results arrive in batches from the worker thread, and each call writes only the rows
@@ -108,7 +109,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 return false;
             }
 
-            if ((this.mThreadAgent != null) && this.mThreadAgent.ThreadIsAlive)
+            if (threadIsAlive)
             {
                 progress = this.mThreadAgent.Progress;
                 return true;

@@ -112,7 +112,7 @@ namespace RevitHost
         // Reloads the element list, keeping the elements of the Revit selection selected.
         private void RefreshAll()
         {
-            HashSet<int> selected = new HashSet<int>(mUIApplication.ActiveUIDocument.Selection.Elements.Cast<Element>().Select(e => e.Id.IntegerValue));
+            HashSet<int> selected = new HashSet<int>(mUIApplication.ActiveUIDocument.Selection.Elements.Select(e => e.Id.IntegerValue));
             mRefreshing = true;
             mElements.BeginUpdate();
             mElements.Items.Clear();

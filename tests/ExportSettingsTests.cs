@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using LorviVia.BIMReview.Revit2013Addin;
+using Xunit;
+
+namespace BIMReview.Tests
+{
+    public class ExportSettingsTests
+    {
+        private static DataGridViewRow Row(ExportSettings settings, string revitName)
+        {
+            DataGridView grid = settings.Controls.OfType<DataGridView>().Single();
+            return grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == revitName);
+        }
+
+        [Fact]
+        public void SavedChoicesAreShownAgainAndCarriedByTheNextExport()
+        {
+            UIApplication uiApplication = Sample.Open();
+            Document document = uiApplication.ActiveUIDocument.Document;
+            using (ExportSettings settings = new ExportSettings())
+            {
+                settings.LoadList(document);
+                settings.Show();
+                Assert.Equal("General Item", Row(settings, "W310x60").Cells[2].Value);
+                Row(settings, "W310x60").Cells[2].Value = "Beam";
+                Row(settings, "Generic - 200mm").Cells[2].Value = "Wall";
+                settings.AcceptButton.PerformClick();
+            }
+            using (ExportSettings settings = new ExportSettings())
+            {
+                settings.LoadList(document);
+                Assert.Equal("Beam", Row(settings, "W310x60").Cells[2].Value);
+            }
+
+            string fileName = Path.Combine(Directory.GetCurrentDirectory(), "model.bimr");
+            Sample.StartAddin(uiApplication).PerformExport(uiApplication, uiApplication.ActiveUIDocument, fileName);
+            Sample.RunIdling(uiApplication);
+            ReviewFile review = ReviewFile.Read(fileName);
+
+            Assert.Equal("Beam", review.Entity(Sample.ByMark(document, "B1").UniqueId)["ElementType"]);
+            Assert.Equal("Wall", review.Entity(Sample.ByMark(document, "W1").UniqueId)["ElementType"]);
+            Assert.Equal("GeneralItem", review.Entities.Single(e => (string)e["Category"] == "Topography")["ElementType"]);
+        }
+    }
+}
