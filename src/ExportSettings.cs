@@ -28,21 +28,38 @@ namespace LorviVia.BIMReview.Revit2013Addin
             mConversionsGrid.AllowUserToDeleteRows = false;
             mConversionsGrid.RowHeadersVisible = false;
             mConversionsGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            mConversionsGrid.ReadOnly = true;
+            mConversionsGrid.MultiSelect = false;
+            mConversionsGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             mConversionsGrid.Columns.Add("RevitName", "Revit Name");
             mConversionsGrid.Columns.Add("Category", AddinStrings.CategoryPropertyCaption);
-            mConversionsGrid.Columns[0].ReadOnly = true;
-            mConversionsGrid.Columns[1].ReadOnly = true;
-            DataGridViewComboBoxColumn bimReviewTypeColumn = new DataGridViewComboBoxColumn();
-            bimReviewTypeColumn.HeaderText = "BIM Review Type";
-            bimReviewTypeColumn.Items.AddRange(mConversions.LorviViaTypesList.ToArray());
-            mConversionsGrid.Columns.Add(bimReviewTypeColumn);
+            mConversionsGrid.Columns.Add("BIMReviewType", "BIM Review Type");
 
-            Button okButton = new Button { Text = "OK", Anchor = AnchorStyles.Right, Location = new Point(472, 8) };
-            Button cancelButton = new Button { Text = AddinStrings.CancelCaption, Anchor = AnchorStyles.Right, Location = new Point(556, 8), DialogResult = DialogResult.Cancel };
+            // The selected row's review object type is chosen here
+            ComboBox bimReviewTypeComboBox = new ComboBox { Dock = DockStyle.Bottom, DropDownStyle = ComboBoxStyle.DropDownList };
+            bimReviewTypeComboBox.Items.AddRange(mConversions.LorviViaTypesList.ToArray());
+            mConversionsGrid.SelectionChanged += (sender, e) =>
+            {
+                if (mConversionsGrid.CurrentRow != null)
+                {
+                    bimReviewTypeComboBox.SelectedItem = mConversionsGrid.CurrentRow.Cells[2].Value;
+                }
+            };
+            bimReviewTypeComboBox.SelectedIndexChanged += (sender, e) =>
+            {
+                if (mConversionsGrid.CurrentRow != null)
+                {
+                    mConversionsGrid.CurrentRow.Cells[2].Value = bimReviewTypeComboBox.SelectedItem;
+                }
+            };
+
+            Button okButton = new Button { Text = "OK" };
+            Button cancelButton = new Button { Text = AddinStrings.CancelCaption, DialogResult = DialogResult.Cancel };
             okButton.Click += OKButton_Click;
-            System.Windows.Forms.Panel buttonPanel = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 40 };
-            buttonPanel.Controls.AddRange(new Control[] { okButton, cancelButton });
+            FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+            buttonPanel.Controls.AddRange(new Control[] { cancelButton, okButton });
             Controls.Add(mConversionsGrid);
+            Controls.Add(bimReviewTypeComboBox);
             Controls.Add(buttonPanel);
             AcceptButton = okButton;
             CancelButton = cancelButton;

@@ -10,7 +10,6 @@ if [ -z "${DISPLAY:-}" ] || ! xdpyinfo >/dev/null 2>&1; then
 fi
 dotnet build BIMReview.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-export MONO_IOMAP=all
 set +e
 mono "$runner" tests/bin/Debug/BIMReview.Tests.dll -parallel none -noshadow | tee /tmp/bimreview-tests.log
 status=${PIPESTATUS[0]}

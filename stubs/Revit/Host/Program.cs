@@ -30,6 +30,13 @@ namespace RevitHost
 
             List<IExternalApplication> started = new List<IExternalApplication>();
             string manifestFolder = Path.GetDirectoryName(Path.GetFullPath(args[0]));
+            // Add-ins bring their own dependencies: one that isn't found at the version asked for is loaded
+            // from the add-ins' folder (e.g. the reader that their resources name).
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string path = Path.Combine(manifestFolder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(path) ? Assembly.LoadFrom(path) : null;
+            };
             foreach (XElement addIn in XDocument.Load(args[0]).Root.Elements("AddIn"))
             {
                 Assembly assembly = Assembly.LoadFrom(Path.Combine(manifestFolder, (string)addIn.Element("Assembly")));
