@@ -22,10 +22,6 @@ namespace AC.Shared.Utility
 
         public static Length operator *( double factor, Length length ) => new Length( factor * length.mMillimeters );
 
-        public static bool operator ==( Length a, Length b ) => a.Equals( b );
-
-        public static bool operator !=( Length a, Length b ) => !a.Equals( b );
-
         public override bool Equals( object obj ) => obj is Length && ( (Length)obj ).mMillimeters.Equals( mMillimeters );
 
         public override int GetHashCode() => mMillimeters.GetHashCode();
@@ -47,10 +43,6 @@ namespace AC.Shared.Utility
 
         public static implicit operator Area( double squareMillimeters ) => new Area( squareMillimeters );
 
-        public static bool operator ==( Area a, Area b ) => a.Equals( b );
-
-        public static bool operator !=( Area a, Area b ) => !a.Equals( b );
-
         public override bool Equals( object obj ) => obj is Area && ( (Area)obj ).mSquareMillimeters.Equals( mSquareMillimeters );
 
         public override int GetHashCode() => mSquareMillimeters.GetHashCode();
@@ -71,10 +63,6 @@ namespace AC.Shared.Utility
         internal double CubicMillimeters => mCubicMillimeters;
 
         public static implicit operator Volume( double cubicMillimeters ) => new Volume( cubicMillimeters );
-
-        public static bool operator ==( Volume a, Volume b ) => a.Equals( b );
-
-        public static bool operator !=( Volume a, Volume b ) => !a.Equals( b );
 
         public override bool Equals( object obj ) => obj is Volume && ( (Volume)obj ).mCubicMillimeters.Equals( mCubicMillimeters );
 
