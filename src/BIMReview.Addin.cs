@@ -263,8 +263,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
 			var userID = userIDParameter.AsString();
 			var password = passwordParameter.AsString();
 
-			//if any is missing, prompt the dialog to user to fill in the values
-			if (string.IsNullOrEmpty(serverName) || string.IsNullOrEmpty(databaseName) || string.IsNullOrEmpty(contractName) || string.IsNullOrEmpty(authentication))
+			//if any is missing, prompt the dialog to user to fill in the values; a SQL Server password is not kept in the model, so it is asked for each time
+			if (string.IsNullOrEmpty(serverName) || string.IsNullOrEmpty(databaseName) || string.IsNullOrEmpty(contractName) || string.IsNullOrEmpty(authentication) || (authentication != "Windows Authentication" && string.IsNullOrEmpty(password)))
 			{
 				using (var form = new BIMProjectDetailsForm())
 				{
@@ -324,13 +324,13 @@ namespace LorviVia.BIMReview.Revit2013Addin
 				}
 			}
 
-			//store the confirmed parameter values into parameter instances
+			//store the confirmed parameter values into parameter instances, except the password, which would be readable in the shared model
 			serverNameParameter.Set(serverName);
 			databaseNameParameter.Set(databaseName);
 			contractNameParameter.Set(contractName);
 			authenticationParameter.Set(authentication);
 			userIDParameter.Set(userID);
-			passwordParameter.Set(password);
+			passwordParameter.Set(string.Empty);
 
 			return true;
 		}

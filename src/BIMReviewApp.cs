@@ -272,8 +272,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             // If a document has changes, cancel the export and close the form...
             if ((args.GetAddedElementIds().Count > 0) || (args.GetDeletedElementIds().Count > 0) || (args.GetModifiedElementIds().Count > 0))
             {
-                // StopExport joins the worker thread, so the UI thread blocks until the export
-                // finishes.
+                // StopExport stops the worker thread and waits for it to end.
                 mExporter.StopExport();
                 mExporter = null;
 
@@ -382,8 +381,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             // Cancel the exporter if it's still running...
             if(mExporter != null)
             {
-                // Blocks until the export thread ends, since StopExport waits for the thread
-                // rather than interrupting it.
+                // StopExport stops the export thread and waits for it to end.
                 mExporter.StopExport();
                 mExporter = null;
             }

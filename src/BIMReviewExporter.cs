@@ -73,7 +73,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             {
                 if (mThreadAgent.ThreadIsAlive)
                 {
-                    // Join has no timeout, so this waits until the export thread exits by itself.
+                    // The agent is asked to stop, then joined; it ends after the element it is on.
+                    mThreadAgent.Stop();
                     mThreadAgent.WaitForFinish();
                 }
                 mThreadAgent = null;

@@ -112,7 +112,16 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 // from the row loop.
                 UpdateProgress(5);
 
-                GetElementStatus(args.Item1, args.Item2, args.Item3, args.Item4);
+                try
+                {
+                    GetElementStatus(args.Item1, args.Item2, args.Item3, args.Item4);
+                }
+                catch (Exception ex)
+                {
+                    // Nothing above this worker thread catches, so the error is shown to the user
+                    // here.
+                    System.Windows.Forms.MessageBox.Show(ex.Message, AddinStrings.BIMProjectCaption);
+                }
 
                 // Subtracts 100 at the end; the caller ignores Progress once the thread is dead
                 // and reports -1.
@@ -204,8 +213,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                  }
             }
 
-            // Runs on the worker thread; a database exception here ends the thread without setting
-            // Completed.
+            // Runs on the worker thread; a database exception here ends the run, and Run shows it.
             DataTable markStatus = BIMProjectDatabaseAccess.GetBatchMarkStatusDataSet(contractName, XMLDoc.InnerXml);
 
             // Roughly 45 progress steps for the result rows; the +1 keeps the divisor above zero

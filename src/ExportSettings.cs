@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 
@@ -11,8 +12,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
     /// </summary>
     public class ExportSettings : System.Windows.Forms.Form
     {
-        // Relative, so it is the file ExporterThreadAgent reads from the current directory
-        private const string ConversionsFileName = "BIMReviewPluginConversions.xml";
+        // In the add-in's folder, whatever the current directory; ExporterThreadAgent reads it there
+        internal static readonly string ConversionsFileName = Path.Combine(Path.GetDirectoryName(BIMReviewApplication.AddInPath), "BIMReviewPluginConversions.xml");
 
         private FamilyToBIMReview mConversions = new FamilyToBIMReview();
         private DataGridView mConversionsGrid = new DataGridView();

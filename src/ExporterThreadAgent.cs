@@ -31,6 +31,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
         private Thread      mThread;
         private UIDocument  mRevitDocument;
         private string      mFileName;
+        // Set by Stop; the element loop ends the export there, and no file is written.
+        private volatile bool mStopRequested;
         FamilyToBIMReview objecttypeconvertor; 
 
 
@@ -39,9 +41,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             mRevitDocument = revitDocument;
             mFileName      = fileName;
             objecttypeconvertor = new FamilyToBIMReview();
-            // The conversion table is read from a relative path, so it is looked up from the
-            // process's current directory.
-            objecttypeconvertor.ReadFromFile("BIMReviewPluginConversions.xml");
+            // The conversion table is read from the add-in's folder, where Export Settings saves it.
+            objecttypeconvertor.ReadFromFile(ExportSettings.ConversionsFileName);
         }
 
         public bool ThreadIsAlive
@@ -70,6 +71,11 @@ namespace LorviVia.BIMReview.Revit2013Addin
             mThread.Start( new System.Tuple<UIDocument, string>( mRevitDocument, mFileName ) );
 
             return true;
+        }
+
+        public void Stop()
+        {
+            mStopRequested = true;
         }
 
         public void WaitForFinish()
@@ -129,8 +135,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             }
             catch ( Exception ex )
             {
-                // Rethrowing with "throw ex" resets the stack trace to this line.
-                throw ex;
+                // Nothing above this worker thread catches, so the error is shown to the user here.
+                MessageBox.Show( ex.Message, AddinStrings.LorviViaAddinCaption );
             }
         }
 
@@ -160,6 +166,11 @@ namespace LorviVia.BIMReview.Revit2013Addin
 
             foreach ( var element in elementList )
             {
+                if ( mStopRequested )
+                {
+                    return null;
+                }
+
                 // process all elements but not ducts
                 const int Categ_OST_DuctCurve = -2008000;
                 // Ducts are skipped, and they do not count towards progress. Elements with no
@@ -707,7 +718,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     // Element level attributes
                     Length length = 0 * Length.Millimeter;
                     Autodesk.Revit.DB.Parameter p = instance.get_Parameter( BuiltInParameter.FAMILY_LENGTH_PARAM );
-                    if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                    if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                     {
                         double len = p.AsDouble();
                         entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -715,7 +726,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     else
                     {
                         p = instance.get_Parameter( BuiltInParameter.STRUCTURAL_SECTION_DEPTH );
-                        if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                        if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
                             entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -856,7 +867,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     Length length = 0 * Length.Millimeter;
                     {
                         Autodesk.Revit.DB.Parameter p = instance.get_Parameter( BuiltInParameter.FAMILY_LENGTH_PARAM );
-                        if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                        if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
                             entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -864,7 +875,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         else
                         {
                             p = instance.get_Parameter( BuiltInParameter.STRUCTURAL_SECTION_DEPTH );
-                            if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                            if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                             {
                                 double len = p.AsDouble();
                                 entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -1205,9 +1216,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             if ( element.Category != null )
                             {
                                 entity.SetAttribute<string>( "Category", element.Category.Name );
-                                // ElementType here is always converted from an empty string,
-                                // whatever the element's name.
-                                entity.SetAttribute<string>("ElementType", objecttypeconvertor.ConvertRevitFamilyToBIMReview(string.Empty));
+                                entity.SetAttribute<string>("ElementType", objecttypeconvertor.ConvertRevitFamilyToBIMReview(element.Name));
                                 entity.SetAttribute<string>( "Description", String.Format( "{0} - {1}",
                                                                     element.Category.Name, element.Name ) );
                             }
@@ -1245,7 +1254,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             {
                                 Length length = 0 * Length.Millimeter;
                                 Autodesk.Revit.DB.Parameter p = element.get_Parameter( Autodesk.Revit.DB.BuiltInParameter.FAMILY_LENGTH_PARAM );
-                                if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                                if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                                 {
                                     double len = p.AsDouble();
                                     entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -1253,7 +1262,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                 else
                                 {
                                     p = element.get_Parameter( Autodesk.Revit.DB.BuiltInParameter.STRUCTURAL_SECTION_DEPTH );
-                                    if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                                    if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                                     {
                                         double len = p.AsDouble();
                                         entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -1433,7 +1442,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     {
                         Length length = 0 * Length.Millimeter;
                         Autodesk.Revit.DB.Parameter p = wall.get_Parameter( Autodesk.Revit.DB.BuiltInParameter.FAMILY_LENGTH_PARAM );
-                        if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                        if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
                             entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
@@ -1441,7 +1450,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         else
                         {
                             p = wall.get_Parameter( Autodesk.Revit.DB.BuiltInParameter.STRUCTURAL_SECTION_DEPTH );
-                            if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) && length.Millimeters == 0 ) )
+                            if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                             {
                                 double len = p.AsDouble();
                                 entity.SetAttribute<Length>( "length", MillimetersToFeet * len );

@@ -169,7 +169,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             {
                 return items[revitfamily].BimReviewName;
             }
-            return "GeneralItem";
+            return "General Item";
         }
 
         public void AddItem(string revitfamilyname, string bimreviewname, string parentcategory)
@@ -238,48 +238,55 @@ namespace LorviVia.BIMReview.Revit2013Addin
             string category = string.Empty;
             string currentfield = string.Empty; // remember the name of the current element
 
-            while (xmlreader.Read())
+            try
             {
-                switch (xmlreader.NodeType)
+                while (xmlreader.Read())
                 {
-                    case XmlNodeType.Element:
-                        switch (xmlreader.Name)
-                        {
-                            case "ConversionItem":
-                                revitname = string.Empty;
-                                acecadname = string.Empty;
-                                category = "Unknown";
-                                break;
-                            default:
-                                currentfield = xmlreader.Name;
-                                break;
-                        }
-                        break;
-                    case XmlNodeType.Text:
-                        switch (currentfield)
-                        {
-                            case ("RevitName"):
-                                revitname = xmlreader.Value.ToString();
-                                break;
-                            case ("LorviViaName"):
-                                acecadname = xmlreader.Value.ToString();
-                                break;
-                            case ("Category"):
-                                category = xmlreader.Value.ToString();
-                                break;
-                        }
-                        break;
-                    case XmlNodeType.EndElement:
-                        switch (xmlreader.Name)
-                        {
-                            case "ConversionItem":
-                                AddItem(revitname, acecadname, category);
-                                break;
-                        }
-                        break;
+                    switch (xmlreader.NodeType)
+                    {
+                        case XmlNodeType.Element:
+                            switch (xmlreader.Name)
+                            {
+                                case "ConversionItem":
+                                    revitname = string.Empty;
+                                    acecadname = string.Empty;
+                                    category = "Unknown";
+                                    break;
+                                default:
+                                    currentfield = xmlreader.Name;
+                                    break;
+                            }
+                            break;
+                        case XmlNodeType.Text:
+                            switch (currentfield)
+                            {
+                                case ("RevitName"):
+                                    revitname = xmlreader.Value.ToString();
+                                    break;
+                                case ("LorviViaName"):
+                                    acecadname = xmlreader.Value.ToString();
+                                    break;
+                                case ("Category"):
+                                    category = xmlreader.Value.ToString();
+                                    break;
+                            }
+                            break;
+                        case XmlNodeType.EndElement:
+                            switch (xmlreader.Name)
+                            {
+                                case "ConversionItem":
+                                    AddItem(revitname, acecadname, category);
+                                    break;
+                            }
+                            break;
+                    }
                 }
             }
-            xmlreader.Close();
+            finally
+            {
+                // Closed even when a malformed file makes Read throw
+                xmlreader.Close();
+            }
             xmlreader = null;
         }
 

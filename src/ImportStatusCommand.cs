@@ -104,7 +104,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             String userId = projectUserIdParameter.AsString();
             String password = projectPasswordParameter.AsString();
 
-            if (string.IsNullOrEmpty(serverName) || string.IsNullOrEmpty(databaseName) || string.IsNullOrEmpty(contractName) || string.IsNullOrEmpty(authentication))
+            // A SQL Server password is not kept in the model, so it is asked for each time
+            if (string.IsNullOrEmpty(serverName) || string.IsNullOrEmpty(databaseName) || string.IsNullOrEmpty(contractName) || string.IsNullOrEmpty(authentication) || (authentication != "Windows Authentication" && string.IsNullOrEmpty(password)))
             {
                 using (BIMProjectDetailsForm dialog = new BIMProjectDetailsForm())
                 {
@@ -168,7 +169,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             projectContractNameParameter.Set(contractName);
             projectAuthenticationParameter.Set(authentication);
             projectUserIdParameter.Set(userId);
-            projectPasswordParameter.Set(password);
+            // The password stays out of the model, where anyone with the file could read it
+            projectPasswordParameter.Set(string.Empty);
 
             return true;
         }

@@ -35,7 +35,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             revittoifc.Add("Electical Fixtures", "IfcBuildingElementProxy");
             revittoifc.Add("Filled Region", "IfcAnnotation");
             revittoifc.Add("Fire Alarm Device", "IfcBuildingElementProxy");
-            revittoifc.Add("Flex Ducts", "IfcDuctsegment");
+            revittoifc.Add("Flex Ducts", "IfcDuctSegment");
             revittoifc.Add("Flex Pipes", "IfcPipeSegment");
             revittoifc.Add("Floors", "IfcSlab");
             revittoifc.Add("Furniture", "IfcFurniture");
@@ -48,8 +48,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
             revittoifc.Add("Nurse Call Devices", "IfcSwitchingDeviceType");
             revittoifc.Add("Parts", "IfcBuildingElementPart");
             revittoifc.Add("Pipe Accessories", "IfcValveType");
-            revittoifc.Add("Pipe Fittings", "IfcPipeFittings");
-            revittoifc.Add("Pipe Insulations", "IfcCoverting");
+            revittoifc.Add("Pipe Fittings", "IfcPipeFitting");
+            revittoifc.Add("Pipe Insulations", "IfcCovering");
             revittoifc.Add("Pipe Placeholders", "IfcPipeSegment");
             revittoifc.Add("Pipes", "IfcPipeSegment");
             revittoifc.Add("Plumbing Fixtures", "IfcFlowTerminal");

@@ -14,7 +14,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
 
 		public int GetHashCode(XYZ obj)
 		{
-			return string.Format("({0},{1},{2})", obj.X, obj.Y, obj.Z).GetHashCode();
+			// Rounded far coarser than the tolerance of Equals, so points that Equals joins share a hash code
+			return string.Format("({0},{1},{2})", System.Math.Round(obj.X, 6), System.Math.Round(obj.Y, 6), System.Math.Round(obj.Z, 6)).GetHashCode();
 		}
 	}
 }

@@ -19,6 +19,8 @@ namespace BIMReview.Tests
         [Fact]
         public void SavedChoicesAreShownAgainAndCarriedByTheNextExport()
         {
+            string conversions = Path.Combine(Path.GetDirectoryName(BIMReviewApplication.AddInPath), "BIMReviewPluginConversions.xml");
+            File.Delete(conversions);
             UIApplication uiApplication = Sample.Open();
             Document document = uiApplication.ActiveUIDocument.Document;
             using (ExportSettings settings = new ExportSettings())
@@ -36,14 +38,16 @@ namespace BIMReview.Tests
                 Assert.Equal("Beam", Row(settings, "W310x60").Cells[2].Value);
             }
 
-            string fileName = Path.Combine(Directory.GetCurrentDirectory(), "model.bimr");
+            // The export finds the saved choices whatever the current directory is by then
+            string fileName = Path.Combine(Sample.NewFolder(), "model.bimr");
             Sample.StartAddin(uiApplication).PerformExport(uiApplication, uiApplication.ActiveUIDocument, fileName);
             Sample.RunIdling(uiApplication);
             ReviewFile review = ReviewFile.Read(fileName);
 
             Assert.Equal("Beam", review.Entity(Sample.ByMark(document, "B1").UniqueId)["ElementType"]);
             Assert.Equal("Wall", review.Entity(Sample.ByMark(document, "W1").UniqueId)["ElementType"]);
-            Assert.Equal("GeneralItem", review.Entities.Single(e => (string)e["Category"] == "Topography")["ElementType"]);
+            Assert.Equal("General Item", review.Entities.Single(e => (string)e["Category"] == "Topography")["ElementType"]);
+            File.Delete(conversions);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LorviVia.BIMReview.Revit2013Addin;
@@ -79,10 +80,56 @@ namespace BIMReview.Tests
         }
 
         [Fact]
+        public void ClosingTheProgressFormStopsALongExportBeforeTheFileIsWritten()
+        {
+            UIApplication uiApplication = Sample.Open(Sample.WithBeamCopies(3000));
+            string fileName = Path.Combine(Directory.GetCurrentDirectory(), "model.bimr");
+            Sample.StartAddin(uiApplication).PerformExport(uiApplication, uiApplication.ActiveUIDocument, fileName);
+
+            Application.OpenForms.OfType<ProgressForm>().Single().Close();
+
+            Assert.False(File.Exists(fileName));
+        }
+
+        [Fact]
+        public void ExportThatCannotWriteItsFileShowsTheError()
+        {
+            UIApplication uiApplication = Sample.Open();
+            BIMReviewApplication application = Sample.StartAddin(uiApplication);
+            string fileName = Path.Combine(Directory.GetCurrentDirectory(), "missing folder", "model.bimr");
+            string caption = null;
+
+            using (Modal.Answer<Form>(box => { caption = box.Text; box.Close(); }, Modal.IsMessageBox))
+            {
+                application.PerformExport(uiApplication, uiApplication.ActiveUIDocument, fileName);
+                Sample.RunIdling(uiApplication);
+                Sample.WaitFor(() => caption != null);
+            }
+
+            Assert.Equal("LorviVia BIM Review", caption);
+        }
+
+        [Fact]
+        public void ExportJoinsMeshVerticesThatDifferByLessThanTheTolerance()
+        {
+            XDocument model = XDocument.Load(Sample.SamplePath("SampleModel.xml"));
+            XElement desk = model.Root.Elements("FamilyInstance").Single(e => (string)e.Attribute("id") == "38");
+            desk.Element("Box").ReplaceWith(new XElement("Mesh", new XAttribute("vertices", "5,5,0; 10,5,0; 10,7.5,0; 10.0000000000001,5,0"), new XAttribute("triangles", "0,1,2; 0,3,2")));
+            string path = Path.Combine(Sample.NewFolder(), "MeshDesk.xml");
+            model.Save(path);
+
+            ReviewFile review = Export(Sample.Open(path));
+
+            Assert.Equal(3, review.VertexCounts[review.Entities.FindIndex(e => (string)e["Family"] == "Desk")]);
+        }
+
+        [Fact]
         public void RevitToIFCMapsListedCategoriesAndFallsBackToProxy()
         {
             RevitToIFC mapping = new RevitToIFC();
             Assert.Equal("IfcWall", mapping.GetIFCName("Walls"));
+            Assert.Equal("IfcPipeFitting", mapping.GetIFCName("Pipe Fittings"));
+            Assert.Equal("IfcCovering", mapping.GetIFCName("Pipe Insulations"));
             Assert.Equal("IfcBuildingElementProxy", mapping.GetIFCName("Topography"));
         }
     }

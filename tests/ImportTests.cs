@@ -1,6 +1,5 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
+using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LorviVia.BIMReview.Revit2013Addin;
@@ -10,13 +9,13 @@ namespace BIMReview.Tests
 {
     public class ImportTests
     {
-        private static void Import(UIApplication uiApplication)
+        private static void Import(UIApplication uiApplication, string database = "BIMProject", string password = null)
         {
             string message = null;
             TaskDialog.Answer = dialog => TaskDialogResult.CommandLink1;
             try
             {
-                using (Sample.AnswerDetails())
+                using (Sample.AnswerDetails(database, password))
                 {
                     Assert.Equal(Result.Succeeded, new ImportStatusCommand().Execute(new ExternalCommandData(uiApplication), ref message, new ElementSet()));
                 }
@@ -62,21 +61,39 @@ namespace BIMReview.Tests
         }
 
         [Fact]
+        public void ImportWithASqlServerLoginKeepsThePasswordOutOfTheModel()
+        {
+            UIApplication uiApplication = Sample.Open();
+            Document document = uiApplication.ActiveUIDocument.Document;
+            Sample.StartAddin(uiApplication);
+
+            Import(uiApplication, password: "bimproject");
+
+            Assert.Equal("Partially Delivered", Status(Sample.ByMark(document, "B2"), "Tracking Status"));
+            Assert.True(string.IsNullOrEmpty(document.ProjectInformation.ParametersMap["BIM Project Password"].AsString()));
+        }
+
+        [Fact]
+        public void ImportFromAMissingDatabaseShowsTheErrorAndWritesNothing()
+        {
+            UIApplication uiApplication = Sample.Open();
+            Document document = uiApplication.ActiveUIDocument.Document;
+            Sample.StartAddin(uiApplication);
+            string caption = null;
+
+            using (Modal.Answer<Form>(box => { caption = box.Text; box.Close(); }, Modal.IsMessageBox))
+            {
+                Import(uiApplication, "NoSuchDatabase");
+            }
+
+            Assert.Equal("BIM Project", caption);
+            Assert.True(string.IsNullOrEmpty(Status(Sample.ByMark(document, "B2"), "Tracking Status")));
+        }
+
+        [Fact]
         public void ImportAppliesEveryRowWhenMoreThan250ElementsMatch()
         {
-            XDocument model = XDocument.Load(Sample.SamplePath("SampleModel.xml"));
-            XElement beam = model.Root.Elements().Single(e => e.Elements("Parameter").Any(p => (string)p.Attribute("name") == "Mark" && (string)p.Attribute("value") == "B1"));
-            for (int i = 0; i < 300; i++)
-            {
-                XElement copy = new XElement(beam);
-                copy.SetAttributeValue("id", 1000 + i);
-                copy.SetAttributeValue("uniqueId", null);
-                copy.Elements("Parameter").Single(p => (string)p.Attribute("name") == "Mark").SetAttributeValue("value", "B" + (1000 + i));
-                model.Root.Add(copy);
-            }
-            string path = Path.Combine(Sample.NewFolder(), "ManyBeams.xml");
-            model.Save(path);
-            UIApplication uiApplication = Sample.Open(path);
+            UIApplication uiApplication = Sample.Open(Sample.WithBeamCopies(300));
             Sample.StartAddin(uiApplication);
 
             Import(uiApplication);

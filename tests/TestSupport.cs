@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -43,6 +44,24 @@ namespace BIMReview.Tests
             return Path.Combine(SamplesFolder, name);
         }
 
+        /// <summary>A copy of the sample model with count more copies of beam B1 (marks B1000, B1001, ...); returns its path.</summary>
+        public static string WithBeamCopies(int count)
+        {
+            XDocument model = XDocument.Load(SamplePath("SampleModel.xml"));
+            XElement beam = model.Root.Elements().Single(e => e.Elements("Parameter").Any(p => (string)p.Attribute("name") == "Mark" && (string)p.Attribute("value") == "B1"));
+            for (int i = 0; i < count; i++)
+            {
+                XElement copy = new XElement(beam);
+                copy.SetAttributeValue("id", 1000 + i);
+                copy.SetAttributeValue("uniqueId", null);
+                copy.Elements("Parameter").Single(p => (string)p.Attribute("name") == "Mark").SetAttributeValue("value", "B" + (1000 + i));
+                model.Root.Add(copy);
+            }
+            string path = Path.Combine(NewFolder(), "ManyBeams.xml");
+            model.Save(path);
+            return path;
+        }
+
         /// <summary>The element whose "Mark" parameter is the given text.</summary>
         public static Element ByMark(Document document, string mark)
         {
@@ -64,24 +83,33 @@ namespace BIMReview.Tests
         /// <summary>Raises Idling as the host does until no handler asks for more.</summary>
         public static void RunIdling(UIApplication uiApplication)
         {
+            WaitFor(() => !uiApplication.RaiseIdling());
+        }
+
+        /// <summary>Pumps the message loop until the condition holds.</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
             Stopwatch watch = Stopwatch.StartNew();
-            while (uiApplication.RaiseIdling())
+            while (!condition())
             {
                 Application.DoEvents();
                 Thread.Sleep(5);
-                Assert.True(watch.Elapsed < TimeSpan.FromMinutes(1), "Idling never ended");
+                Assert.True(watch.Elapsed < TimeSpan.FromMinutes(1), "Timed out");
             }
         }
 
-        /// <summary>Answers the details dialog with the sample database's connection.</summary>
-        public static IDisposable AnswerDetails()
+        /// <summary>Answers the details dialog with the sample server's connection: Windows authentication, or the
+        /// sample SQL Server login when a password is given.</summary>
+        public static IDisposable AnswerDetails(string database = "BIMProject", string password = null)
         {
             return Modal.Answer<BIMProjectDetailsForm>(form =>
             {
                 form.ContractName = "C100";
                 form.ServerName = "localhost";
-                form.DatabaseName = "BIMProject";
-                form.Authentication = "Windows Authentication";
+                form.DatabaseName = database;
+                form.Authentication = password == null ? "Windows Authentication" : "SQL Server Authentication";
+                form.UserID = "bimproject";
+                form.Password = password;
                 Modal.Click(form, "mOKButtom");
             });
         }
@@ -128,6 +156,7 @@ namespace BIMReview.Tests
         public List<Dictionary<string, object>> Entities = new List<Dictionary<string, object>>();
         public List<Dictionary<string, object>> Assemblies = new List<Dictionary<string, object>>();
         public List<List<int>> AssemblyMembers = new List<List<int>>();
+        public List<int> VertexCounts = new List<int>();
 
         public static ReviewFile Read(string path)
         {
@@ -150,7 +179,8 @@ namespace BIMReview.Tests
                 {
                     file.Entities.Add(ReadAttributes(reader));
                     Skip(reader, 4 + 16 * 8 + 4);
-                    Skip(reader, reader.ReadInt32() * 3 * 8);
+                    file.VertexCounts.Add(reader.ReadInt32());
+                    Skip(reader, file.VertexCounts.Last() * 3 * 8);
                     for (int faces = reader.ReadInt32(), f = 0; f < faces; f++)
                     {
                         Skip(reader, reader.ReadInt32() * 4);

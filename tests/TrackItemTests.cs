@@ -64,6 +64,27 @@ namespace BIMReview.Tests
         }
 
         [Fact]
+        public void SqlServerPasswordIsNotKeptInTheModelAndIsAskedForAgain()
+        {
+            UIApplication uiApplication = Sample.Open();
+            Document document = uiApplication.ActiveUIDocument.Document;
+            Sample.StartAddin(uiApplication);
+            Selection.Pick = candidates => Sample.ByMark(document, "B1");
+
+            for (int run = 0; run < 2; run++)
+            {
+                string message = null;
+                using (Sample.AnswerDetails(password: "bimproject"))
+                using (Modal.Answer<BIMProjectTrackItemForm>(form => form.Close()))
+                {
+                    Assert.Equal(Result.Succeeded, new TrackItemCommand().Execute(new ExternalCommandData(uiApplication), ref message, new ElementSet()));
+                }
+                Assert.True(string.IsNullOrEmpty(document.ProjectInformation.ParametersMap["BIM Project Password"].AsString()));
+            }
+            Selection.Pick = null;
+        }
+
+        [Fact]
         public void WrongDatabaseEndsTheCommandWithTheServersMessage()
         {
             UIApplication uiApplication = Sample.Open();
