@@ -26,7 +26,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
         /// This is the number of millimetres in one foot. Revit values in feet are multiplied by
         /// it, for example 2 ft × 304.8 = 609.6 mm.
         /// </summary>
-        private const double MillimetersToFeet = 304.8;
+        private const double MillimetersPerFoot = 304.8;
 
         private Thread      mThread;
         private UIDocument  mRevitDocument;
@@ -172,10 +172,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 }
 
                 // process all elements but not ducts
-                const int Categ_OST_DuctCurve = -2008000;
                 // Ducts are skipped, and they do not count towards progress. Elements with no
                 // category are kept.
-                if ( element.Category == null || element.Category.Id.IntegerValue != Categ_OST_DuctCurve )
+                if ( element.Category == null || element.Category.Id.IntegerValue != (int)BuiltInCategory.OST_DuctCurves )
                 {
                     ProcessElement( bimrModel, revitDocument, element, null, ref processedIDs );
 
@@ -195,7 +194,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             UpdateProgress( 10 );
 
             // Need to set factor value for AutoCAD Civil 3D objects and Revit instances. Use default for the moment.
-            bimrModel.ModelScale = 304.8 * Vector3.One;
+            bimrModel.ModelScale = MillimetersPerFoot * Vector3.One;
             bimrDocument.AddModel( bimrModel );
             foreach ( Entity entity in bimrDocument.Models.SelectMany( x => x.Entities ) )
             {
@@ -354,18 +353,18 @@ namespace LorviVia.BIMReview.Revit2013Addin
             {
                 // Revit stores lengths in feet, and multiplying by 304.8 gives millimetres. For
                 // example, 10 ft becomes 3048.
-                entity.SetAttribute<Length>( parameterName, MillimetersToFeet * param.AsDouble() );
+                entity.SetAttribute<Length>( parameterName, MillimetersPerFoot * param.AsDouble() );
             }
             else if ( attDef.DataType == typeof( Area ) )
             {
                 // The area factor is 304.8² = 92,903.04, so 1 sq ft becomes about 92,903 mm².
-                entity.SetAttribute<Area>( parameterName, (MillimetersToFeet * MillimetersToFeet) * param.AsDouble() );
+                entity.SetAttribute<Area>( parameterName, (MillimetersPerFoot * MillimetersPerFoot) * param.AsDouble() );
             }
             else if ( attDef.DataType == typeof( Volume ) )
             {
                 // The volume factor is 304.8³ ≈ 28,316,846.6, so 1 cu ft becomes about 28.3
                 // million mm³.
-                entity.SetAttribute<Volume>( parameterName, (MillimetersToFeet * MillimetersToFeet * MillimetersToFeet) * param.AsDouble() );
+                entity.SetAttribute<Volume>( parameterName, (MillimetersPerFoot * MillimetersPerFoot * MillimetersPerFoot) * param.AsDouble() );
             }
             else
             {
@@ -434,15 +433,15 @@ namespace LorviVia.BIMReview.Revit2013Addin
             }
             else if ( attDef.DataType == typeof( Length ) )
             {
-                assembly.SetAttribute<Length>( parameterName, MillimetersToFeet * param.AsDouble() );
+                assembly.SetAttribute<Length>( parameterName, MillimetersPerFoot * param.AsDouble() );
             }
             else if ( attDef.DataType == typeof( Area ) )
             {
-                assembly.SetAttribute<Area>( parameterName, (MillimetersToFeet * MillimetersToFeet) * param.AsDouble() );
+                assembly.SetAttribute<Area>( parameterName, (MillimetersPerFoot * MillimetersPerFoot) * param.AsDouble() );
             }
             else if ( attDef.DataType == typeof( Volume ) )
             {
-                assembly.SetAttribute<Volume>( parameterName, (MillimetersToFeet * MillimetersToFeet * MillimetersToFeet) * param.AsDouble() );
+                assembly.SetAttribute<Volume>( parameterName, (MillimetersPerFoot * MillimetersPerFoot * MillimetersPerFoot) * param.AsDouble() );
             }
             else
             {
@@ -510,7 +509,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             // attributes are set afterwards.
             foreach ( var elementID in elementGroup.GetMemberIds() )
             {
-                Element element = uiDocument.Document.GetElement( elementID ) as Element;
+                Element element = uiDocument.Document.GetElement( elementID );
                 ProcessElement( model, uiDocument, element, assembly, ref processedIDs );
             }
 
@@ -572,7 +571,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             if ( p != null )
             {
                 double len = p.AsDouble();
-                assembly.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                assembly.SetAttribute<Length>( "length", MillimetersPerFoot * len );
             }
             else
             {
@@ -580,7 +579,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 if ( p != null )
                 {
                     double len = p.AsDouble();
-                    assembly.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                    assembly.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                 }
             }
 
@@ -619,10 +618,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     }
                 }
 
-                FacetedSolid solid = new FacetedSolid();
                 var g   = geometryElement;
                 var meshes  = RetrieveRevitMeshes( geometryElement, ref g );
-                solid = CreateSolid( meshes, ref referenceElement );
+                FacetedSolid solid = CreateSolid( meshes, ref referenceElement );
                 var materials = new List<Autodesk.Revit.DB.Material>();
 
                 foreach ( Autodesk.Revit.DB.Material mat in instance.Materials ) 
@@ -640,7 +638,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         Autodesk.Revit.DB.Material material = materials.First();
                         if ( material != null )
                         {
-                            entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( (int)material.Color.Red, (int)material.Color.Green, (int)material.Color.Blue ) );
+                            entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( material.Color.Red, material.Color.Green, material.Color.Blue ) );
                         }
                     }
                     else
@@ -721,7 +719,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                     {
                         double len = p.AsDouble();
-                        entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                        entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                     }
                     else
                     {
@@ -729,7 +727,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
-                            entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                            entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                         }
                         else
                         {
@@ -739,7 +737,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && length.Millimeters == 0 ) )
                             {
                                 double len = p.AsDouble();
-                                entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                             }
                         }
                     }
@@ -776,11 +774,10 @@ namespace LorviVia.BIMReview.Revit2013Addin
             {
                 referenceElement = instance.get_Geometry( opt );
 
-                FacetedSolid solid = new FacetedSolid();
                 var g = geometryElement;
                  
-                var l2 = RetrieveRevitMeshes( geometryElement, ref g );
-                solid = CreateSolid(l2, ref referenceElement);
+                var meshes = RetrieveRevitMeshes( geometryElement, ref g );
+                FacetedSolid solid = CreateSolid(meshes, ref referenceElement);
                 var materials = new List<Autodesk.Revit.DB.Material>();
 
                 foreach ( Autodesk.Revit.DB.Material mat in instance.Materials )
@@ -799,7 +796,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         var material = materials.First();
                         if ( material != null )
                         {
-                            entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( (int)material.Color.Red, (int)material.Color.Green, (int)material.Color.Blue ) );
+                            entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( material.Color.Red, material.Color.Green, material.Color.Blue ) );
                         }
                     }
                     else
@@ -870,7 +867,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
-                            entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                            entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                         }
                         else
                         {
@@ -878,7 +875,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                             {
                                 double len = p.AsDouble();
-                                entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                             }
                             else
                             {
@@ -886,7 +883,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                 if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && length.Millimeters == 0 ) )
                                 {
                                     double len = p.AsDouble();
-                                    entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                    entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                                 }
                             }
                         }
@@ -1019,7 +1016,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
             Matrix4 transform = Matrix4.Identity;
             // Only point-located elements get a translation. Curve-located elements such as walls
             // keep the identity transform.
-            Location location = element.Location as Location;
+            Location location = element.Location;
             if ( location is LocationPoint )
             {
                 LocationPoint locationPoint = location as LocationPoint;
@@ -1105,7 +1102,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && ( length.Millimeters == 0 ) ) )
                     {
                         double len = p.AsDouble();
-                        entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                        entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                     }
                     else
                     {
@@ -1113,7 +1110,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && ( length.Millimeters == 0 ) ) )
                         {
                             double len = p.AsDouble();
-                            entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                            entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                         }
                         else
                         {
@@ -1121,7 +1118,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && ( length.Millimeters == 0 ) ) )
                             {
                                 double len = p.AsDouble();
-                                entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                             }
                         }
                     }
@@ -1134,7 +1131,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if ( ( p != null ) && ( entity.GetAttribute<Length>( "height", out height ) && ( height.Millimeters == 0 ) ) )
                         {
                             double len = p.AsDouble();
-                            entity.SetAttribute<Length>( "height", MillimetersToFeet * len );
+                            entity.SetAttribute<Length>( "height", MillimetersPerFoot * len );
                         }
                     }
                 }
@@ -1156,7 +1153,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 int categoryId = element.Category.Id.IntegerValue;
 
                 // Include misc elements specific to certain categories.
-                if ( categoryId == -2000120 || categoryId == -2000126 || categoryId == -2000175 )
+                if ( categoryId == (int)BuiltInCategory.OST_Stairs || categoryId == (int)BuiltInCategory.OST_StairsRailing || categoryId == (int)BuiltInCategory.OST_Railings )
                 {
                     Autodesk.Revit.DB.Options opt = mRevitDocument.Application.Application.Create.NewGeometryOptions();
                     opt.ComputeReferences = false;
@@ -1167,11 +1164,10 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     {
                         referenceElement = element.get_Geometry( opt );
 
-                        FacetedSolid solid = new FacetedSolid();
                         var g = geometryElement;
                          
-                        var ll2 = RetrieveRevitMeshes( geometryElement, ref g );
-                        solid = CreateSolid(ll2, ref referenceElement);
+                        var meshes = RetrieveRevitMeshes( geometryElement, ref g );
+                        FacetedSolid solid = CreateSolid(meshes, ref referenceElement);
                         var materials = new List<Autodesk.Revit.DB.Material>();
 
                         foreach ( Autodesk.Revit.DB.Material mat in element.Materials )
@@ -1188,7 +1184,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                 Autodesk.Revit.DB.Material material = materials.First();
                                 if ( material != null )
                                 {
-                                    entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( (int)material.Color.Red, (int)material.Color.Green, (int)material.Color.Blue ) );
+                                    entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( material.Color.Red, material.Color.Green, material.Color.Blue ) );
                                 }
                             }
                             else
@@ -1257,7 +1253,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                 if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                                 {
                                     double len = p.AsDouble();
-                                    entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                    entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                                 }
                                 else
                                 {
@@ -1265,7 +1261,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                     if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                                     {
                                         double len = p.AsDouble();
-                                        entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                        entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                                     }
                                     else
                                     {
@@ -1273,7 +1269,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                         if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && ( length.Millimeters == 0 ) ) )
                                         {
                                             double len = p.AsDouble();
-                                            entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                            entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                                         }
                                     }
                                 }
@@ -1314,14 +1310,14 @@ namespace LorviVia.BIMReview.Revit2013Addin
                     {
                         geometryElement = mullion.get_Geometry( opt );
                         referenceElement = mullion.get_Geometry( opt );
-                        GeometryElement test2 = geometryElement;
+                        GeometryElement mullionGeometry = geometryElement;
                         if ( meshes == null )
                         {
-                            meshes = RetrieveRevitMeshes( geometryElement, ref test2 );
+                            meshes = RetrieveRevitMeshes( geometryElement, ref mullionGeometry );
                         }
                         else
                         {
-                            IEnumerable<Mesh> mulionMeshes = RetrieveRevitMeshes( geometryElement, ref test2 );
+                            IEnumerable<Mesh> mulionMeshes = RetrieveRevitMeshes( geometryElement, ref mullionGeometry );
 
                             if ( mulionMeshes != null )
                             {
@@ -1341,15 +1337,15 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         geometryElement = subpanel.get_Geometry( opt );
                         referenceElement = subpanel.get_Geometry( opt );
 
-                        GeometryElement test = geometryElement;
+                        GeometryElement panelGeometry = geometryElement;
 
                         if ( meshes == null )
                         {
-                            meshes = RetrieveRevitMeshes( geometryElement, ref test );
+                            meshes = RetrieveRevitMeshes( geometryElement, ref panelGeometry );
                         }
                         else
                         {
-                            IEnumerable<Mesh> panelMeshes = RetrieveRevitMeshes( geometryElement, ref test );
+                            IEnumerable<Mesh> panelMeshes = RetrieveRevitMeshes( geometryElement, ref panelGeometry );
                             if ( panelMeshes != null )
                             {
                                 meshes = meshes.Concat( panelMeshes );
@@ -1378,7 +1374,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         Autodesk.Revit.DB.Material material = materials.First();
                         if ( material != null )
                         {
-                            entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( (int)material.Color.Red, (int)material.Color.Green, (int)material.Color.Blue ) );
+                            entity = new Entity( model, body, Matrix4.Identity, System.Drawing.Color.FromArgb( material.Color.Red, material.Color.Green, material.Color.Blue ) );
                         }
                     }
                     else
@@ -1445,7 +1441,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
-                            entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                            entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                         }
                         else
                         {
@@ -1453,7 +1449,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             if ( ( p != null ) && ( ( !entity.GetAttribute<Length>( "length", out length ) ) || length.Millimeters == 0 ) )
                             {
                                 double len = p.AsDouble();
-                                entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                             }
                             else
                             {
@@ -1461,7 +1457,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                 if ( ( p != null ) && ( entity.GetAttribute<Length>( "length", out length ) && length.Millimeters == 0 ) )
                                 {
                                     double len = p.AsDouble();
-                                    entity.SetAttribute<Length>( "length", MillimetersToFeet * len );
+                                    entity.SetAttribute<Length>( "length", MillimetersPerFoot * len );
                                 }
                             }
                         }
@@ -1473,7 +1469,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if ( ( p != null ) && ( entity.GetAttribute<Length>( "height", out height ) && height.Millimeters == 0 ) )
                         {
                             double len = p.AsDouble();
-                            entity.SetAttribute<Length>( "height", MillimetersToFeet * len );
+                            entity.SetAttribute<Length>( "height", MillimetersPerFoot * len );
                         }
                     }
 
@@ -1508,7 +1504,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
         {
             if ( material != null )
             {
-                entity.DisplayColor = System.Drawing.Color.FromArgb( (int)material.Color.Red, (int)material.Color.Green, (int)material.Color.Blue );
+                entity.DisplayColor = System.Drawing.Color.FromArgb( material.Color.Red, material.Color.Green, material.Color.Blue );
             }
         }
 
@@ -1748,30 +1744,30 @@ namespace LorviVia.BIMReview.Revit2013Addin
             }
             List<AC.Shared.Geometry.SolidModel.Face> faceList = new List<AC.Shared.Geometry.SolidModel.Face>();
 
-            List<AC.Shared.Geometry.SolidModel.Loop> loop = new List<AC.Shared.Geometry.SolidModel.Loop>();
+            List<AC.Shared.Geometry.SolidModel.Loop> loops = new List<AC.Shared.Geometry.SolidModel.Loop>();
             Dictionary<Autodesk.Revit.DB.XYZ, AC.Shared.Geometry.SolidModel.Vertex> _vertexMap = new Dictionary<Autodesk.Revit.DB.XYZ, AC.Shared.Geometry.SolidModel.Vertex>( new RevitXYZEqualityComparer() );
             // Each edge is stored under both "from-to" and "to-from" keys. The neighbouring face,
             // which walks the edge the other way, then finds the same Edge.
             Dictionary<string, AC.Shared.Geometry.SolidModel.Edge> _edgeMap = new Dictionary<string, AC.Shared.Geometry.SolidModel.Edge>( );
-            var tt = geometrySolid.Faces.ForwardIterator();
-            while ( tt.MoveNext() )
+            var faceIterator = geometrySolid.Faces.ForwardIterator();
+            while ( faceIterator.MoveNext() )
             {
-                var t = tt.Current as Autodesk.Revit.DB.Face;
-                if ( t != null )
+                var face = faceIterator.Current as Autodesk.Revit.DB.Face;
+                if ( face != null )
                 {
-                    loop.Clear();
+                    loops.Clear();
                     // The loops of each face are walked in reverse order of EdgeLoops.
-                    var itBij = t.EdgeLoops.ReverseIterator();
-                    while ( itBij.MoveNext() )
+                    var loopIterator = face.EdgeLoops.ReverseIterator();
+                    while ( loopIterator.MoveNext() )
                     {
-                        var cloop = itBij.Current as Autodesk.Revit.DB.EdgeArray;
-                        if ( cloop != null )
+                        var edgeLoop = loopIterator.Current as Autodesk.Revit.DB.EdgeArray;
+                        if ( edgeLoop != null )
                         {
                             AC.Shared.Geometry.SolidModel.Loop newLoop = null;
 
                             List<Coedge> newCoedges = new List<Coedge>();
 
-                            var it = cloop.ForwardIterator();
+                            var it = edgeLoop.ForwardIterator();
 
                             while ( it.MoveNext() )
                             {
@@ -1781,26 +1777,26 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                     // Each curved edge is tessellated into straight segments.
                                     // Points i-1 and i form one coedge, so a tessellation with n
                                     // points gives n-1 coedges.
-                                    var points = e.AsCurveFollowingFace( t ).Tessellate();
+                                    var points = e.AsCurveFollowingFace( face ).Tessellate();
                                     for ( int i = 1; i < points.Count; i++ )
                                     {
                                         bool reverse = false;
                                         AC.Shared.Geometry.SolidModel.Vertex from = ConvertVertex( points[ i - 1 ], _vertexMap );
                                         AC.Shared.Geometry.SolidModel.Vertex to = ConvertVertex( ( i == points.Count ) ? points[ 0 ] : points[ i ], _vertexMap );
 
-                                        string another = String.Format( "{0}-{1}", from.Position.ToString(), to.Position.ToString() );
-                                        string another1 = String.Format( "{0}-{1}", to.Position.ToString(), from.Position.ToString() );
+                                        string forwardKey = String.Format( "{0}-{1}", from.Position.ToString(), to.Position.ToString() );
+                                        string reverseKey = String.Format( "{0}-{1}", to.Position.ToString(), from.Position.ToString() );
 
                                         AC.Shared.Geometry.SolidModel.Edge brepEdge = null;
 
-                                        if ( _edgeMap.ContainsKey( another ) )
+                                        if ( _edgeMap.ContainsKey( forwardKey ) )
                                         {
-                                            brepEdge = _edgeMap[ another ];
+                                            brepEdge = _edgeMap[ forwardKey ];
                                         }
-                                        else if ( _edgeMap.ContainsKey( another1 ) )
+                                        else if ( _edgeMap.ContainsKey( reverseKey ) )
                                         {
-                                            // seems that revit might return another1 sometimes
-                                            brepEdge = _edgeMap[ another1 ];
+                                            // seems that revit might return reverseKey sometimes
+                                            brepEdge = _edgeMap[ reverseKey ];
                                             // A match on the reversed key means this face walks
                                             // the edge opposite to the face that created it.
                                             reverse = true;
@@ -1808,8 +1804,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                         else
                                         {
                                             brepEdge = new AC.Shared.Geometry.SolidModel.Edge( from, to );
-                                            _edgeMap.Add( another, brepEdge );
-                                            _edgeMap.Add( another1, brepEdge );
+                                            _edgeMap.Add( forwardKey, brepEdge );
+                                            _edgeMap.Add( reverseKey, brepEdge );
                                         }
 
                                         Coedge ce = null;
@@ -1827,11 +1823,11 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                             }
                                             else
                                             {
-                                                _edgeMap.Remove( another );
-                                                _edgeMap.Remove( another1 );
+                                                _edgeMap.Remove( forwardKey );
+                                                _edgeMap.Remove( reverseKey );
                                                 brepEdge = new AC.Shared.Geometry.SolidModel.Edge( from, to );
-                                                _edgeMap.Add( another, brepEdge );
-                                                _edgeMap.Add( another1, brepEdge );
+                                                _edgeMap.Add( forwardKey, brepEdge );
+                                                _edgeMap.Add( reverseKey, brepEdge );
 
                                                 ce = new Coedge( newLoop, brepEdge, Coedge.Direction.Same );
                                             }
@@ -1844,11 +1840,11 @@ namespace LorviVia.BIMReview.Revit2013Addin
                                             }
                                             else
                                             {
-                                                _edgeMap.Remove( another );
-                                                _edgeMap.Remove( another1 );
+                                                _edgeMap.Remove( forwardKey );
+                                                _edgeMap.Remove( reverseKey );
                                                 brepEdge = new AC.Shared.Geometry.SolidModel.Edge( from, to );
-                                                _edgeMap.Add( another, brepEdge );
-                                                _edgeMap.Add( another1, brepEdge );
+                                                _edgeMap.Add( forwardKey, brepEdge );
+                                                _edgeMap.Add( reverseKey, brepEdge );
 
                                                 ce = new Coedge( newLoop, brepEdge, Coedge.Direction.Reverse );
                                             }
@@ -1861,26 +1857,25 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             // The coedges are built before their loop exists, so each is created
                             // with the still-null newLoop.
                             newLoop = new AC.Shared.Geometry.SolidModel.Loop( newCoedges.ToArray() );
-                            loop.Add( newLoop );
+                            loops.Add( newLoop );
                         }
                     }
 
                     AC.Shared.Geometry.SolidModel.Plane plane = null;
-                    if ( loop.Count > 0 )
+                    if ( loops.Count > 0 )
                     {
-                        var normal = new List<AC.Shared.Geometry.Vector3>();
-                        foreach ( var l in loop[ 0 ].CoedgeList )
+                        var loopPoints = new List<AC.Shared.Geometry.Vector3>();
+                        foreach ( var l in loops[ 0 ].CoedgeList )
                         {
-                            normal.Add( l.StartVertex.Position );
+                            loopPoints.Add( l.StartVertex.Position );
                         }
-                        var tempo = loop[ 0 ].CoedgeList[ 0 ].StartVertex.Position;
-                        var norm = AC.Shared.Geometry.Functions.CalculateNormal( normal );
+                        var normal = AC.Shared.Geometry.Functions.CalculateNormal( loopPoints );
                         // The face plane passes through the first vertex of the first loop. Its
                         // normal is the negated normal computed from that loop's start vertices. A
                         // face with no loops gets a null plane.
-                        plane = new AC.Shared.Geometry.SolidModel.Plane( normal[ 0 ], -norm );
+                        plane = new AC.Shared.Geometry.SolidModel.Plane( loopPoints[ 0 ], -normal );
                     }
-                    AC.Shared.Geometry.SolidModel.Face newFace = new AC.Shared.Geometry.SolidModel.Face( plane, loop.ToArray() );
+                    AC.Shared.Geometry.SolidModel.Face newFace = new AC.Shared.Geometry.SolidModel.Face( plane, loops.ToArray() );
                     faceList.Add( newFace );
                 }
             }
