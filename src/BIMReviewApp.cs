@@ -242,8 +242,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if (!moreProcessing || mProgressForm.Progress >= 99)
                         {
                             // We're done, unsubscribe and close the form...
-                            UnsubscribeFromIdling(sender as UIApplication);
-                            UnsubscribeFromChanges(sender as UIApplication);
+                            UnsubscribeFromIdling(uiApplication);
+                            UnsubscribeFromChanges(uiApplication);
 
                             // Cleared before Close, so the FormClosing handler finds no exporter
                             // and does not join the thread.
@@ -342,8 +342,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
                         if (!moreProcessing || mProgressForm.Progress >= 99)
                         {
                             // We're done, unsubscribe and close the form...
-                            UnsubscribeFromIdling(sender as UIApplication);
-                            UnsubscribeFromChanges(sender as UIApplication);
+                            UnsubscribeFromIdling(uiApplication);
+                            UnsubscribeFromChanges(uiApplication);
 
                             // Cleared before Close, but the FormClosing handler only stops the
                             // exporter, never the importer.

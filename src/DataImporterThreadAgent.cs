@@ -146,7 +146,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 // Only these element kinds are sent; others still count toward progress.
                 if ((element is FamilyInstance) || (element is Extrusion) || (element is Sweep) || (element is HostObject) || (element is MEPSystem) || (element is Rebar))
                 { 
-                    XmlNode XMLDocCheckNode = XMLDoc.CreateNode(XmlNodeType.Element, "RevitMark", string.Empty);
+                    XmlNode markNode = XMLDoc.CreateNode(XmlNodeType.Element, "RevitMark", string.Empty);
 
                     // The map is cleared and refilled for each element, so every key read below
                     // exists.
@@ -154,55 +154,55 @@ namespace LorviVia.BIMReview.Revit2013Addin
 
                     XmlAttribute nodeAttribute = XMLDoc.CreateAttribute("UniqueID");
                     nodeAttribute.Value = element.UniqueId;
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("category");
                     nodeAttribute.Value = elementParameterMap["Category"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("family");
                     nodeAttribute.Value = elementParameterMap["Family"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("length");
                     nodeAttribute.Value = elementParameterMap["Length"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("width");
                     nodeAttribute.Value = elementParameterMap["Width"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("height");
                     nodeAttribute.Value = elementParameterMap["Height"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("area");
                     nodeAttribute.Value = elementParameterMap["Area"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("volume");
                     nodeAttribute.Value = elementParameterMap["Volume"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("perimeter");
                     nodeAttribute.Value = elementParameterMap["Perimeter"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("size");
                     nodeAttribute.Value = elementParameterMap["Size"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("overallheight");
                     nodeAttribute.Value = elementParameterMap["OverallHeight"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     nodeAttribute = XMLDoc.CreateAttribute("overallwidth");
                     nodeAttribute.Value = elementParameterMap["OverallWidth"].ToString();
-                    XMLDocCheckNode.Attributes.Append(nodeAttribute);
+                    markNode.Attributes.Append(nodeAttribute);
 
                     // Each node is inserted after the first child, so the XML order differs from
                     // the element order.
-                    XMLDoc.DocumentElement.InsertAfter(XMLDocCheckNode, XMLDoc.DocumentElement.FirstChild);
+                    XMLDoc.DocumentElement.InsertAfter(markNode, XMLDoc.DocumentElement.FirstChild);
                  }
 
                  // Update progress..
@@ -354,28 +354,28 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 {
                     // AsDouble returns internal units, feet and their powers, for the parameters
                     // converted below.
-                    double temp = parameter.AsDouble();
+                    double value = parameter.AsDouble();
 
                     if ((paramName == "Length") || (paramName == "Width") || (paramName == "Height") || (paramName == "Perimeter") || (paramName == "OverallHeight") || (paramName == "OverallWidth"))
                     {
                         // 304.8 mm per foot, e.g. 10 ft gives 3048 mm.
-                        return temp * 304.8;
+                        return value * 304.8;
                     }
                     else if (paramName == "Area")
                     {
                         // Square feet to square metres: 1 sq ft = 92903.04 mm² / 1e6 = 0.0929 m².
-                        return (temp * (304.8 * 304.8)) / 1000000;
+                        return (value * (304.8 * 304.8)) / 1000000;
                     }
                     else if (paramName == "Volume")
                     {
                         // Cubic feet to cubic metres: 1 cu ft = 28316846.592 mm³ / 1e9 = 0.0283
                         // m³.
-                        return (temp * (304.8 * 304.8 * 304.8)) / 1000000000;
+                        return (value * (304.8 * 304.8 * 304.8)) / 1000000000;
                     }
                     else
                     {
                         // Size is returned in internal units without conversion.
-                        return temp;
+                        return value;
                     }
 
                 }
@@ -391,16 +391,16 @@ namespace LorviVia.BIMReview.Revit2013Addin
         {
             // Update our progress...
             int progress = 0;
-            Type componentIdlingThreadAgent = typeof(DataImporterThreadAgent);
+            Type thisType = typeof(DataImporterThreadAgent);
 
             // The read and the write are separate calls with no lock, so the UI thread may read a
             // value between them.
-            progress = (int)componentIdlingThreadAgent.InvokeMember("Progress",
+            progress = (int)thisType.InvokeMember("Progress",
                 BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly | BindingFlags.GetProperty | BindingFlags.NonPublic,
                 null, this, null);
             progress += increment;
 
-            componentIdlingThreadAgent.InvokeMember("Progress",
+            thisType.InvokeMember("Progress",
                 BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly | BindingFlags.SetProperty | BindingFlags.NonPublic,
                 null, this, new object[] { progress });
         }

@@ -261,13 +261,13 @@ namespace LorviVia.BIMReview.Revit2013Addin
                             switch (currentfield)
                             {
                                 case ("RevitName"):
-                                    revitname = xmlreader.Value.ToString();
+                                    revitname = xmlreader.Value;
                                     break;
                                 case ("LorviViaName"):
-                                    acecadname = xmlreader.Value.ToString();
+                                    acecadname = xmlreader.Value;
                                     break;
                                 case ("Category"):
-                                    category = xmlreader.Value.ToString();
+                                    category = xmlreader.Value;
                                     break;
                             }
                             break;
