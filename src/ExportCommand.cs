@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
-using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
 namespace LorviVia.BIMReview.Revit2013Addin

@@ -21,7 +21,7 @@ namespace BIMReview.Tests
         private static readonly string SamplesFolder = Path.GetFullPath(Path.Combine(
             Path.GetDirectoryName(typeof(Sample).Assembly.Location), "..", "..", "..", "stubs", "Revit", "Samples"));
 
-        /// <summary>A fresh temporary folder, also made the current directory (the conversions file is relative).</summary>
+        /// <summary>A fresh temporary folder, also made the current directory.</summary>
         public static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "bimreview-tests", Guid.NewGuid().ToString("N"));

@@ -22,15 +22,12 @@ namespace Infragistics.Win.UltraWinGrid
         internal DataRow DataRow { get; }
         /// <summary>The related rows of all child bands, band by band.</summary>
         internal List<UltraGridRow> ChildRows { get; } = new List<UltraGridRow>();
-        /// <summary>Whether the child rows are shown.</summary>
-        internal bool Expanded { get; set; }
         /// <summary>The node showing this row; its text is the row's visible cells as "caption: value".</summary>
         internal TreeNode Node { get; set; }
 
         /// <summary>Expands this row and all its descendants.</summary>
         public void ExpandAll()
         {
-            Expanded = true;
             Node?.Expand();
             foreach (UltraGridRow child in ChildRows)
             {
@@ -55,8 +52,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGrid()
         {
             Controls.Add(mView);
-            mView.AfterExpand += (sender, e) => SetExpanded(e.Node, true);
-            mView.AfterCollapse += (sender, e) => SetExpanded(e.Node, false);
         }
 
         public event InitializeLayoutEventHandler InitializeLayout;
@@ -65,12 +60,6 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>The rows of band 0.</summary>
         public RowsCollection Rows { get; private set; } = new RowsCollection();
-
-        /// <summary>The tree the rows are shown in.</summary>
-        internal TreeView View
-        {
-            get { return mView; }
-        }
 
         public object DataSource
         {
@@ -163,7 +152,6 @@ namespace Infragistics.Win.UltraWinGrid
             foreach (UltraGridRow row in rows)
             {
                 row.Node = bandNode.Nodes.Add(string.Join("   ", band.VisibleColumns.Select(c => c.Header.Caption + ": " + CellText(row.DataRow[c.Key]))));
-                row.Node.Tag = row;
                 foreach (IGrouping<UltraGridBand, UltraGridRow> childRows in row.ChildRows.GroupBy(r => r.Band))
                 {
                     AddNodes(row.Node.Nodes, childRows.Key, childRows);
@@ -175,15 +163,6 @@ namespace Infragistics.Win.UltraWinGrid
         private static string CellText(object value)
         {
             return value is DateTime date && date.TimeOfDay == TimeSpan.Zero ? date.ToShortDateString() : Convert.ToString(value);
-        }
-
-        private static void SetExpanded(TreeNode node, bool expanded)
-        {
-            UltraGridRow row = node.Tag as UltraGridRow;
-            if (row != null)
-            {
-                row.Expanded = expanded;
-            }
         }
     }
 }

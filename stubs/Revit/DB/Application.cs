@@ -159,9 +159,5 @@ namespace Autodesk.Revit.Exceptions
         public OperationCanceledException()
         {
         }
-
-        public OperationCanceledException(string message) : base(message)
-        {
-        }
     }
 }

@@ -176,15 +176,12 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    /// <summary>A level (tag "Level", attribute "elevation" in feet).</summary>
+    /// <summary>A level (tag "Level").</summary>
     public class Level : Element
     {
         internal Level(Document document, XElement source) : base(document, source)
         {
-            Elevation = ModelFile.Double(source, "elevation");
         }
-
-        public double Elevation { get; }
     }
 
     /// <summary>A construction phase (tag "Phase").</summary>

@@ -102,7 +102,7 @@ namespace Autodesk.Revit.DB
         internal override GeometryObject Translated(XYZ offset) => new GeometryInstance(mOrigin.Add(offset), mSymbolGeometry);
     }
 
-    /// <summary>A solid bounded by planar faces; edges are shared by the two faces that meet there.</summary>
+    /// <summary>A solid bounded by planar faces.</summary>
     public class Solid : GeometryObject
     {
         private readonly IList<XYZ> mVertices;
@@ -113,28 +113,7 @@ namespace Autodesk.Revit.DB
         {
             mVertices = vertices;
             mFaces = faces;
-            Dictionary<Tuple<int, int>, Edge> edges = new Dictionary<Tuple<int, int>, Edge>();
-            List<Face> faceList = new List<Face>();
-            foreach (int[] polygon in faces)
-            {
-                Face face = new Face(polygon.Select(i => vertices[i]).ToList());
-                List<Edge> loop = new List<Edge>();
-                for (int i = 0; i < polygon.Length; i++)
-                {
-                    int from = polygon[i], to = polygon[(i + 1) % polygon.Length];
-                    Tuple<int, int> key = Tuple.Create(Math.Min(from, to), Math.Max(from, to));
-                    Edge edge;
-                    if (!edges.TryGetValue(key, out edge))
-                    {
-                        edge = new Edge(vertices[from], vertices[to], face);
-                        edges.Add(key, edge);
-                    }
-                    loop.Add(edge);
-                }
-                face.EdgeLoops = new EdgeArrayArray(new[] { new EdgeArray(loop) });
-                faceList.Add(face);
-            }
-            Faces = new FaceArray(faceList);
+            Faces = new FaceArray(faces.Select(polygon => new Face(polygon.Select(i => vertices[i]).ToList())));
         }
 
         public FaceArray Faces { get; }
@@ -164,32 +143,30 @@ namespace Autodesk.Revit.DB
         internal Face(IList<XYZ> polygon)
         {
             mPolygon = polygon;
+            EdgeLoops = new EdgeArrayArray(new[] { new EdgeArray(polygon.Select((start, i) => new Edge(start, polygon[(i + 1) % polygon.Count]))) });
         }
 
-        public EdgeArrayArray EdgeLoops { get; internal set; }
+        public EdgeArrayArray EdgeLoops { get; }
 
         /// <summary>The face as a mesh: a fan of triangles over its (convex) polygon.</summary>
         public Mesh Triangulate() =>
             new Mesh(mPolygon, Enumerable.Range(1, mPolygon.Count - 2).Select(i => new[] { 0, i, i + 1 }).ToList());
     }
 
-    /// <summary>An edge between two faces of a solid.</summary>
+    /// <summary>An edge of one face's loop.</summary>
     public class Edge
     {
         private readonly XYZ mStart;
         private readonly XYZ mEnd;
-        private readonly Face mFirstFace;
 
-        internal Edge(XYZ start, XYZ end, Face firstFace)
+        internal Edge(XYZ start, XYZ end)
         {
             mStart = start;
             mEnd = end;
-            mFirstFace = firstFace;
         }
 
-        /// <summary>The edge as a curve running the way the face's loop runs.</summary>
-        public Curve AsCurveFollowingFace(Face faceForDirection) =>
-            faceForDirection == mFirstFace ? new Curve(mStart, mEnd) : new Curve(mEnd, mStart);
+        /// <summary>The edge as a curve; each face has its own edges, so it already runs the way the face's loop runs.</summary>
+        public Curve AsCurveFollowingFace(Face faceForDirection) => new Curve(mStart, mEnd);
     }
 
     /// <summary>A straight curve between two points.</summary>

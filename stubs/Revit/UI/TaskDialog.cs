@@ -16,8 +16,7 @@ namespace Autodesk.Revit.UI
     {
         CommandLink1 = 1001,
         CommandLink2 = 1002,
-        CommandLink3 = 1003,
-        CommandLink4 = 1004
+        CommandLink3 = 1003
     }
 
     /// <summary>What the user chose in a task dialog.</summary>
@@ -26,8 +25,7 @@ namespace Autodesk.Revit.UI
         Cancel = 2,
         CommandLink1 = 1001,
         CommandLink2 = 1002,
-        CommandLink3 = 1003,
-        CommandLink4 = 1004
+        CommandLink3 = 1003
     }
 
     /// <summary>A modal dialog with an instruction and one button per command link.</summary>

@@ -75,8 +75,6 @@ namespace Autodesk.Revit.UI
             mPanels.Add(panel);
             return panel;
         }
-
-        internal IList<RibbonPanel> Panels { get { return mPanels; } }
     }
 
     /// <summary>An open document in the UI, with its selection.</summary>

@@ -15,10 +15,6 @@ namespace AC.Shared.Geometry.SolidModel
     /// </summary>
     public sealed class FacetedSolid : ISolid
     {
-        public FacetedSolid() : this( new List<Vector3>(), new List<List<int>>() )
-        {
-        }
-
         public FacetedSolid( List<Vector3> vertices, List<List<int>> faces )
         {
             Vertices = vertices;
