@@ -115,7 +115,12 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 return true;
             }
 
-            // A progress value of -1 means the worker thread has ended.
+            // A progress value of -1 means the worker thread has ended; an error that ended it is
+            // shown here, on the UI thread that polls.
+            if (this.mThreadAgent.ErrorMessage != null)
+            {
+                System.Windows.Forms.MessageBox.Show(this.mThreadAgent.ErrorMessage, AddinStrings.BIMProjectCaption);
+            }
             progress = -1;
             return false;
         }

@@ -66,6 +66,15 @@ namespace LorviVia.BIMReview.Revit2013Addin
         }
 
         /// <summary>
+        /// The message of the error that ended the import, if one did; the caller shows it on its own thread.
+        /// </summary>
+        public string ErrorMessage
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
         /// Start thread for importing status data of the model elements
         /// </summary>
         /// <param name="results"></param>
@@ -118,9 +127,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 }
                 catch (Exception ex)
                 {
-                    // Nothing above this worker thread catches, so the error is shown to the user
-                    // here.
-                    System.Windows.Forms.MessageBox.Show(ex.Message, AddinStrings.BIMProjectCaption);
+                    // Nothing above this worker thread catches. The message is kept for the UI
+                    // thread, because a window shown from this thread races the UI thread's loop.
+                    ErrorMessage = ex.Message;
                 }
 
                 // Subtracts 100 at the end; the caller ignores Progress once the thread is dead

@@ -56,6 +56,13 @@ namespace LorviVia.BIMReview.Revit2013Addin
             set;
         }
 
+        // The message of the error that ended the run, if one did; the caller shows it on its own thread.
+        public string ErrorMessage
+        {
+            get;
+            private set;
+        }
+
         public bool Start()
         {
             // Only one export runs at a time. A second Start while the thread is alive does
@@ -135,8 +142,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
             }
             catch ( Exception ex )
             {
-                // Nothing above this worker thread catches, so the error is shown to the user here.
-                MessageBox.Show( ex.Message, AddinStrings.LorviViaAddinCaption );
+                // Nothing above this worker thread catches. The message is kept for the UI thread,
+                // because a window shown from this thread races the UI thread's message loop.
+                ErrorMessage = ex.Message;
             }
         }
 
