@@ -115,12 +115,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 return true;
             }
 
-            // A progress value of -1 means the worker thread has ended; an error that ended it is
-            // shown here, on the UI thread that polls.
-            if (this.mThreadAgent.ErrorMessage != null)
-            {
-                System.Windows.Forms.MessageBox.Show(this.mThreadAgent.ErrorMessage, AddinStrings.BIMProjectCaption);
-            }
+            // A progress value of -1 means the worker thread has ended.
             progress = -1;
             return false;
         }

@@ -51,8 +51,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
         /// <returns></returns>
         public bool Processing(ref int progress)
         {
-            // Thread state is the completion signal; an error that ended the run is shown here,
-            // on the UI thread that polls.
+            // Thread state is the only completion signal; no result or error flag is passed back.
             if((mThreadAgent != null) && (mThreadAgent.ThreadIsAlive))
             {
                 progress = mThreadAgent.Progress;
@@ -60,10 +59,6 @@ namespace LorviVia.BIMReview.Revit2013Addin
             }
             else
             {
-                if((mThreadAgent != null) && (mThreadAgent.ErrorMessage != null))
-                {
-                    System.Windows.Forms.MessageBox.Show(mThreadAgent.ErrorMessage, AddinStrings.LorviViaAddinCaption);
-                }
                 progress = -1;
                 return false;
             }    

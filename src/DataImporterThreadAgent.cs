@@ -28,6 +28,11 @@ namespace LorviVia.BIMReview.Revit2013Addin
         private bool mThreadStarted = false;
 
         /// <summary>
+        /// The context of the UI thread that made this agent; the worker's error is shown there.
+        /// </summary>
+        private SynchronizationContext mUIContext = SynchronizationContext.Current ?? new SynchronizationContext();
+
+        /// <summary>
         /// Default constructor
         /// </summary>
         public DataImporterThreadAgent()
@@ -63,15 +68,6 @@ namespace LorviVia.BIMReview.Revit2013Addin
         {
             get;
             set;
-        }
-
-        /// <summary>
-        /// The message of the error that ended the import, if one did; the caller shows it on its own thread.
-        /// </summary>
-        public string ErrorMessage
-        {
-            get;
-            private set;
         }
 
         /// <summary>
@@ -127,9 +123,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
                 }
                 catch (Exception ex)
                 {
-                    // Nothing above this worker thread catches. The message is kept for the UI
-                    // thread, because a window shown from this thread races the UI thread's loop.
-                    ErrorMessage = ex.Message;
+                    // Nothing above this worker thread catches, so the error is shown to the user, on
+                    // the UI thread: a window shown from this thread races the UI thread's message loop.
+                    mUIContext.Post(state => System.Windows.Forms.MessageBox.Show(ex.Message, AddinStrings.BIMProjectCaption), null);
                 }
 
                 // Subtracts 100 at the end; the caller ignores Progress once the thread is dead

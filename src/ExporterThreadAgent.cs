@@ -34,6 +34,8 @@ namespace LorviVia.BIMReview.Revit2013Addin
         // Set by Stop; the element loop ends the export there, and no file is written.
         private volatile bool mStopRequested;
         FamilyToBIMReview objecttypeconvertor; 
+        // The context of the UI thread that made this agent; the worker's error is shown there.
+        private SynchronizationContext mUIContext = SynchronizationContext.Current ?? new SynchronizationContext();
 
 
         public ExporterThreadAgent( UIDocument revitDocument, string fileName )
@@ -54,13 +56,6 @@ namespace LorviVia.BIMReview.Revit2013Addin
         {
             get;
             set;
-        }
-
-        // The message of the error that ended the run, if one did; the caller shows it on its own thread.
-        public string ErrorMessage
-        {
-            get;
-            private set;
         }
 
         public bool Start()
@@ -142,9 +137,9 @@ namespace LorviVia.BIMReview.Revit2013Addin
             }
             catch ( Exception ex )
             {
-                // Nothing above this worker thread catches. The message is kept for the UI thread,
-                // because a window shown from this thread races the UI thread's message loop.
-                ErrorMessage = ex.Message;
+                // Nothing above this worker thread catches, so the error is shown to the user, on the
+                // UI thread: a window shown from this thread races the UI thread's message loop.
+                mUIContext.Post( state => MessageBox.Show( ex.Message, AddinStrings.LorviViaAddinCaption ), null );
             }
         }
 

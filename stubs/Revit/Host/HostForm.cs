@@ -46,7 +46,8 @@ namespace RevitHost
             mButtons.Controls.Add(save);
 
             mUIApplication.Application.DocumentChanged += DocumentChanged;
-            mIdlingTimer.Tick += delegate { Run(() => mIdlingTimer.Interval = mUIApplication.RaiseIdling() ? 10 : 250); };
+            // As in Revit, Idling isn't raised while a modal window is open.
+            mIdlingTimer.Tick += delegate { if (!Application.OpenForms.Cast<Form>().Any(form => form.Modal)) Run(() => mIdlingTimer.Interval = mUIApplication.RaiseIdling() ? 10 : 250); };
             Load += delegate { split.SplitterDistance = ClientSize.Width / 2; RefreshAll(); mIdlingTimer.Start(); };
             FormClosed += delegate { mIdlingTimer.Stop(); mUIApplication.Application.DocumentChanged -= DocumentChanged; };
         }
