@@ -14,7 +14,7 @@ namespace LorviVia.BIMReview.Revit2013Addin
 
 		public int GetHashCode(XYZ obj)
 		{
-			// Rounded far coarser than the tolerance of Equals, so points that Equals joins share a hash code
+			// Rounded far coarser than the tolerance of Equals, so points that Equals joins share a hash code unless a rounding step falls between them
 			return string.Format("({0},{1},{2})", System.Math.Round(obj.X, 6), System.Math.Round(obj.Y, 6), System.Math.Round(obj.Z, 6)).GetHashCode();
 		}
 	}

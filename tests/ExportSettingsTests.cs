@@ -39,10 +39,8 @@ namespace BIMReview.Tests
             }
 
             // The export finds the saved choices whatever the current directory is by then
-            string fileName = Path.Combine(Sample.NewFolder(), "model.bimr");
-            Sample.StartAddin(uiApplication).PerformExport(uiApplication, uiApplication.ActiveUIDocument, fileName);
-            Sample.RunIdling(uiApplication);
-            ReviewFile review = ReviewFile.Read(fileName);
+            Sample.NewFolder();
+            ReviewFile review = ExportTests.Export(uiApplication);
 
             Assert.Equal("Beam", review.Entity(Sample.ByMark(document, "B1").UniqueId)["ElementType"]);
             Assert.Equal("Wall", review.Entity(Sample.ByMark(document, "W1").UniqueId)["ElementType"]);

@@ -11,7 +11,7 @@ namespace BIMReview.Tests
 {
     public class ExportTests
     {
-        private static ReviewFile Export(UIApplication uiApplication)
+        internal static ReviewFile Export(UIApplication uiApplication)
         {
             string fileName = Path.Combine(Directory.GetCurrentDirectory(), "model.bimr");
             Sample.StartAddin(uiApplication).PerformExport(uiApplication, uiApplication.ActiveUIDocument, fileName);

@@ -93,13 +93,7 @@ namespace BIMReview.Tests
             string message = null;
 
             Result result;
-            using (Modal.Answer<BIMProjectDetailsForm>(form =>
-            {
-                form.ContractName = "C100";
-                form.ServerName = "localhost";
-                form.DatabaseName = "NoSuchDatabase";
-                Modal.Click(form, "mOKButtom");
-            }))
+            using (Sample.AnswerDetails("NoSuchDatabase"))
             {
                 result = new TrackItemCommand().Execute(new ExternalCommandData(uiApplication), ref message, new ElementSet());
             }

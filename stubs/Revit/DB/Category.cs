@@ -1,5 +1,5 @@
-// Stand-in for Revit 2013's API (Autodesk.Revit.DB): categories. BuiltInCategory has exactly the members of
-// shared/revit-categories.tsv, with Revit's own values; Category.Name is the tsv's name.
+// Stand-in for Revit 2013's API (Autodesk.Revit.DB): categories. BuiltInCategory has the categories the add-in
+// uses, with Revit's own values; Category.Name is Revit's own name for each.
 using System.Collections.Generic;
 using System.Linq;
 

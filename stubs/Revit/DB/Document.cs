@@ -186,12 +186,9 @@ namespace Autodesk.Revit.DB
     /// <summary>How values of one unit type are shown.</summary>
     public class FormatOptions
     {
-        internal FormatOptions(UnitType unitType)
+        internal FormatOptions()
         {
-            UnitType = unitType;
         }
-
-        internal UnitType UnitType { get; }
     }
 
     /// <summary>The project's units.</summary>
@@ -201,7 +198,7 @@ namespace Autodesk.Revit.DB
         {
         }
 
-        public FormatOptions get_FormatOptions(UnitType unitType) => new FormatOptions(unitType);
+        public FormatOptions get_FormatOptions(UnitType unitType) => new FormatOptions();
     }
 
     /// <summary>Ids for exported elements.</summary>

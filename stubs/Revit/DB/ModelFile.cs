@@ -55,8 +55,6 @@ namespace Autodesk.Revit.DB
 
         internal static List<ElementId> ToIds(int[] ids) => ids.Select(id => new ElementId(id)).ToList();
 
-        internal static double Double(XElement source, string name) => (double?)source.Attribute(name) ?? 0;
-
         internal static T Parse<T>(string text) => (T)Enum.Parse(typeof(T), text);
 
         /// <summary>Numbers in invariant culture, as the model file stores them.</summary>
